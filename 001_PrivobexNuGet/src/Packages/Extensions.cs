@@ -11,7 +11,7 @@ namespace Privobex.NuGet.Packages
         /// Returns the dependencies with no framework, followed by the group for the best framework
         /// that targetFramework can reference.
         /// </summary>
-        public static IEnumerable<PackageDependency> ForFramework(this IEnumerable<PackageDependency> dependencies, FrameworkIdentifier targetFramework)
+        public static IEnumerable<Dependencies.PackageDependency> ForFramework(this IEnumerable<Dependencies.PackageDependency> dependencies, FrameworkIdentifier targetFramework)
         {
             if (dependencies == null)
                 throw new ArgumentNullException("dependencies");

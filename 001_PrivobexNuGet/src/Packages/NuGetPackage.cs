@@ -15,7 +15,7 @@ namespace Privobex.NuGet.Packages
     public class NuGetPackage
     {
         private Dictionary<string, PropertyValue> properties;
-        private Lazy<System.Collections.ObjectModel.ReadOnlyCollection<PackageDependency>> dependencies;
+        private Lazy<System.Collections.ObjectModel.ReadOnlyCollection<Dependencies.PackageDependency>> dependencies;
         private Lazy<System.Collections.ObjectModel.ReadOnlyCollection<string>> authors;
 
         public NuGetPackage(IEnumerable<NuGetPackagePropertyInfo> properties)
@@ -32,7 +32,7 @@ namespace Privobex.NuGet.Packages
             this.Id = this.GetPropertyValueOrDefault<string>("Id");
             this.Version = this.GetPropertyValueOrDefault<SemanticVersion>("Version");
             
-            this.dependencies = new Lazy<System.Collections.ObjectModel.ReadOnlyCollection<PackageDependency>>
+            this.dependencies = new Lazy<System.Collections.ObjectModel.ReadOnlyCollection<Dependencies.PackageDependency>>
                 (
                     () =>
                     {
@@ -43,7 +43,7 @@ namespace Privobex.NuGet.Packages
                                         select p.Split(':'));
                         // An entry missing the range or framework part gets null for that part.
                         var list = (from p in packages
-                                    select new PackageDependency(p[0], new NuGetVersionRange(p.Length > 1 ? p[1] : null), p.Length > 2 ? p[2] : null)).ToList();
+                                    select new Dependencies.PackageDependency(p[0], new NuGetVersionRange(p.Length > 1 ? p[1] : null), p.Length > 2 ? p[2] : null)).ToList();
                         return list.AsReadOnly();
                     }
                 );
@@ -101,7 +101,7 @@ namespace Privobex.NuGet.Packages
         /// <summary>
         /// Gets the dependencies of this package.
         /// </summary>
-        public System.Collections.ObjectModel.ReadOnlyCollection<PackageDependency> Dependencies { get { return this.dependencies.Value; } }
+        public System.Collections.ObjectModel.ReadOnlyCollection<Dependencies.PackageDependency> Dependencies { get { return this.dependencies.Value; } }
         /// <summary>
         /// Gets the author names of this package.
         /// </summary>
@@ -237,7 +237,7 @@ namespace Privobex.NuGet.Packages
             if (!dependenciesElement.Elements("group").Any())
             {
                 return dependenciesElement.Descendants("dependency")
-                    .Select(e => new PackageDependency((string)e.Attribute("id"), new NuGetVersionRange((string)e.Attribute("version"))).ToString("N"));
+                    .Select(e => new Dependencies.PackageDependency((string)e.Attribute("id"), new NuGetVersionRange((string)e.Attribute("version"))).ToString("N"));
             }
             else
             {
@@ -247,13 +247,13 @@ namespace Privobex.NuGet.Packages
                     if (group.Descendants("dependency").Any())
                     {
                         list.AddRange(group.Descendants("dependency")
-                            .Select(e => new PackageDependency((string)e.Attribute("id"), new NuGetVersionRange((string)e.Attribute("version")), (string)group.Attribute("targetFramework")).ToString("N")));
+                            .Select(e => new Dependencies.PackageDependency((string)e.Attribute("id"), new NuGetVersionRange((string)e.Attribute("version")), (string)group.Attribute("targetFramework")).ToString("N")));
                     }
                     else
                     {
                         // A group with no dependencies is still recorded, with a null id and
                         // range, so that its target framework is kept.
-                        list.Add(new PackageDependency(null, null, (string)group.Attribute("targetFramework")).ToString("N"));
+                        list.Add(new Dependencies.PackageDependency(null, null, (string)group.Attribute("targetFramework")).ToString("N"));
                     }
                 }
                 return list;

@@ -5,7 +5,7 @@ using System.Collections.Specialized;
 namespace Privobex.NuGet.Packages
 {
     /// <summary>
-    /// Provides options to the PackageSource DownloadPackagesList method to restrict the returned list.
+    /// Provides options to the NuGetFeedClient DownloadPackagesList method to restrict the returned list.
     /// </summary>
     public sealed class PackageQueryOptions
     {

@@ -9,7 +9,7 @@ using System.IO;
 namespace Privobex.NuGet.Packages.Installation
 {
     /// <summary>
-    /// Downloads each package file concurrently into "Id.Version\Id.Version.nupkg" under TargetPath
+    /// Downloads each package file concurrently into "Id.Version/Id.Version.nupkg" under TargetPath
     /// and raises one DownloadCompleted per package, then TaskCompleted once no download remains
     /// active.
     /// </summary>
@@ -104,7 +104,7 @@ namespace Privobex.NuGet.Packages.Installation
                 }
 
                 // The folder name has no extension and the file inside it does, giving
-                // "Id.Version\Id.Version.nupkg"; the extractor rebuilds this same path and must
+                // "Id.Version/Id.Version.nupkg"; the extractor rebuilds this same path and must
                 // stay in step with it.
                 var target = Path.Combine(this.TargetPath, GetPackageFileName(package, false));
                 Directory.CreateDirectory(target);

@@ -116,8 +116,8 @@ namespace Privobex.NuGet.Packages.Installation
                     this.OnExtractionStarting(new PackageEventArgs(package));
 
                     // Must match the layout PackageDownloader writes:
-                    // "Id.Version\Id.Version.nupkg" beneath TargetPath.
-                    var file = Path.Combine(this.TargetPath, string.Format(@"{0}.{1}\{0}.{1}.nupkg", package.Id, package.Version));
+                    // "Id.Version/Id.Version.nupkg" beneath TargetPath, joined with Path.Combine.
+                    var file = Path.Combine(this.TargetPath, string.Format("{0}.{1}", package.Id, package.Version), string.Format("{0}.{1}.nupkg", package.Id, package.Version));
                     try
                     {
                         using (var packageZip = ZipEngine.Open(file))
@@ -127,9 +127,10 @@ namespace Privobex.NuGet.Packages.Installation
                             var packageDir = Path.GetFullPath(Path.GetDirectoryName(file)).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
                             foreach (var entry in packageZip.EnumerateFiles().Where(p => ShouldExtract(p.Name)))
                             {
-                                // Zip entry names use forward slashes and a leading slash; both
-                                // are converted so the entry lands inside the package folder.
-                                var target = Path.GetFullPath(Path.Combine(packageDir, entry.Name.Replace('/', '\\').TrimStart('\\')));
+                                // Zip entry names use forward slashes and a leading slash; the
+                                // slash is dropped and the rest become this system's separator,
+                                // so the entry's folders are recreated inside the package folder.
+                                var target = Path.GetFullPath(Path.Combine(packageDir, entry.Name.TrimStart('/').Replace('/', Path.DirectorySeparatorChar)));
                                 // An entry whose name climbs out with ".." resolves outside the
                                 // package folder and fails the whole package.
                                 if (!target.StartsWith(packageDir, StringComparison.OrdinalIgnoreCase))

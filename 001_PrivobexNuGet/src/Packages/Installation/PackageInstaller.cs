@@ -74,7 +74,7 @@ namespace Privobex.NuGet.Packages.Installation
         /// <summary>
         /// Gets or sets a value indicating how dependencies should be resolved.
         /// </summary>
-        public DependencyResolutionOptions DependencyResolutionOptions { get; set; }
+        public Dependencies.DependencyResolutionOptions DependencyResolutionOptions { get; set; }
         /// <summary>
         /// Gets a <see cref="WaitHandle"/> that can be used to signal when processing is complete.
         /// </summary>
