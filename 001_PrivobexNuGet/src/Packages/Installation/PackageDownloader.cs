@@ -232,10 +232,11 @@ namespace Privobex.NuGet.Packages.Installation
                 if (e.Error == null && !e.Cancelled)
                     // success
                     OnDownloadCompleted(new PackageEventArgs((NuGetPackage)e.UserState));
-                else if (e.Error != null)
-                    OnDownloadCompleted(new PackageEventArgs((NuGetPackage)e.UserState, e.Error));
+                // A canceled download also carries an error, so Cancelled is tested first.
                 else if (e.Cancelled)
                     OnDownloadCompleted(new PackageEventArgs((NuGetPackage)e.UserState, new OperationCanceledException("The download was canceled.")));
+                else if (e.Error != null)
+                    OnDownloadCompleted(new PackageEventArgs((NuGetPackage)e.UserState, e.Error));
             }
             finally
             {
