@@ -126,7 +126,8 @@ namespace Privobex.Tests
             var installed = new ConcurrentBag<string>();
             var messages = new ConcurrentQueue<string>();
             var installer = new PackageInstaller { Feed = this.client, TargetPath = target, Packages = new[] { new PackageImport("Sample.App", SemanticVersion.Parse("1.0.0"), null) } };
-            installer.MetadataReceived += (s, e) => Assert.Equal(3, e.Packages.Count);
+            var metadata = 0;
+            installer.MetadataReceived += (s, e) => metadata = e.Packages.Count;
             installer.PackageDownloadComplete += (s, e) => downloaded.Add(e.Package.Id);
             installer.PackageInstallComplete += (s, e) => installed.Add(e.Package.Id);
             installer.ProgressChanged += (s, e) => messages.Enqueue(e.Message);
@@ -137,6 +138,7 @@ namespace Privobex.Tests
 
             Assert.Empty(result.Failed);
             Assert.Equal(new[] { "Sample.App 1.0.0", "Sample.Core 1.5", "Sample.Log 1.2" }, result.Succeeded.Select(p => p.Id + " " + p.Version).OrderBy(s => s));
+            Assert.Equal(3, metadata);
             Assert.Equal(3, downloaded.Count);
             Assert.Equal(3, installed.Count);
             Assert.Contains(messages, m => m.StartsWith("Getting package metadata from"));
