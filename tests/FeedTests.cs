@@ -20,14 +20,6 @@ namespace Privobex.Tests
             this.client = new NuGetFeedClient(feed.BaseUrl);
         }
 
-        private NuGetPackage Get(string id, string version)
-        {
-            var options = new PackageQueryOptions();
-            options.PropertyValues["Id"] = id;
-            options.PropertyValues["Version"] = version;
-            return this.client.DownloadPackagesList(options).Single();
-        }
-
         [Fact]
         public void ListsAFeedWithQueryOptions()
         {
@@ -89,7 +81,7 @@ namespace Privobex.Tests
         [Fact]
         public void ResolvesTheHighestVersionThatFitsEveryRange()
         {
-            var app = this.Get("Sample.App", "1.0.0");
+            var app = TestFiles.Get(this.client, "Sample.App", "1.0.0");
 
             var resolved = PackageDependencyResolver.ResolveDependencies(this.client, new[] { app }, DependencyResolutionOptions.Default).ToList();
 
@@ -129,7 +121,7 @@ namespace Privobex.Tests
         [Fact]
         public void ConflictingRangesOfTwoDependentsThrow()
         {
-            var app = this.Get("Sample.App", "1.0.0");
+            var app = TestFiles.Get(this.client, "Sample.App", "1.0.0");
             var plugin = new NuGetPackage(
                 new NuGetPackagePropertyInfo("Id", "Plugin"),
                 new NuGetPackagePropertyInfo("Version", SemanticVersion.Parse("1.0")),

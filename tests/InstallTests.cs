@@ -22,13 +22,6 @@ namespace Privobex.Tests
             this.client = new NuGetFeedClient(feed.BaseUrl);
         }
 
-        private NuGetPackage Get(string id)
-        {
-            var options = new PackageQueryOptions();
-            options.PropertyValues["Id"] = id;
-            return this.client.DownloadPackagesList(options).First();
-        }
-
         private static NuGetPackage Package(string id, string version, string downloadUrl)
         {
             return new NuGetPackage(
@@ -57,7 +50,7 @@ namespace Privobex.Tests
         {
             var target = TestFiles.NewFolder();
             var starting = 0;
-            var downloader = new PackageDownloader { Packages = new[] { this.Get("Sample.App"), Package("NoUrl", "1.0", null) }, TargetPath = target };
+            var downloader = new PackageDownloader { Packages = new[] { TestFiles.Get(this.client, "Sample.App", "1.0.0"), Package("NoUrl", "1.0", null) }, TargetPath = target };
             downloader.DownloadStarting += (s, e) => Interlocked.Increment(ref starting);
 
             var completed = Download(downloader, 2, () => { });
@@ -75,7 +68,7 @@ namespace Privobex.Tests
             silent.Start();
             try
             {
-                var missing = this.Get("Sample.Log").GetPropertyValueOrDefault<string>("DownloadUrl").Replace("Sample.Log", "Sample.Gone");
+                var missing = TestFiles.Get(this.client, "Sample.Log", "1.2").GetPropertyValueOrDefault<string>("DownloadUrl").Replace("Sample.Log", "Sample.Gone");
                 var downloader = new PackageDownloader
                 {
                     Packages = new[] { Package("Slow", "1.0", "http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port + "/slow.nupkg"), Package("Gone", "1.0", missing) },

@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using NuGetFeed;
+using Privobex.NuGet.Packages;
+using Privobex.NuGet.Packages.IO;
 
 namespace Privobex.Tests
 {
@@ -39,6 +42,17 @@ namespace Privobex.Tests
                         writer.Write(name);
             }
             return file;
+        }
+
+        /// <summary>
+        /// The feed's one package with that id and version.
+        /// </summary>
+        public static NuGetPackage Get(NuGetFeedClient client, string id, string version)
+        {
+            var options = new PackageQueryOptions();
+            options.PropertyValues["Id"] = id;
+            options.PropertyValues["Version"] = version;
+            return client.DownloadPackagesList(options).Single();
         }
 
         public static string SamplePackages
