@@ -90,6 +90,24 @@ namespace Privobex.Tests
         }
 
         [Fact]
+        public void AnEmptyDependencyGroupNamesNoPackage()
+        {
+            var folder = TestFiles.NewFolder();
+            TestFiles.WritePackage(Path.Combine(folder, "Grouped.1.0.nupkg"), "Grouped", "1.0",
+                "<group targetFramework=\"net40\"><dependency id=\"Leaf\" version=\"1.0\" /></group><group targetFramework=\"net45\" />");
+            TestFiles.WritePackage(Path.Combine(folder, "Leaf.1.0.nupkg"), "Leaf", "1.0", "");
+            using (var server = TestFiles.StartFeed(folder, 100))
+            {
+                var client = new NuGetFeedClient(server.BaseUrl);
+
+                var resolved = PackageDependencyResolver.ResolveDependencies(client, new[] { TestFiles.Get(client, "Grouped", "1.0") }, DependencyResolutionOptions.Default);
+
+                var leaf = Assert.Single(resolved).ResolvedPackage;
+                Assert.Equal("Leaf 1.0", leaf.Id + " " + leaf.Version);
+            }
+        }
+
+        [Fact]
         public void DependencyMetadataIsHighestFirstWithinTheRange()
         {
             var versions = this.client.GetDependencyMetadata(new PackageDependency("Sample.Core", new NuGetVersionRange("1.0"))).Select(p => p.Version.ToString());

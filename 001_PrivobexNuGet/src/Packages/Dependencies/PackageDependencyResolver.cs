@@ -49,6 +49,7 @@ namespace Privobex.NuGet.Packages.Dependencies
             // data are skipped, which keeps the recursion from requerying or looping.
             var newDependencies = packages
                 .SelectMany(p => p.Dependencies)
+                .Where(d => !string.IsNullOrEmpty(d.PackageId))
                 .GroupBy(d => d.PackageId)
                 .Where(d => !data.ContainsKey(d.Key))
                 .Select(g => g.Aggregate(Combine))
@@ -204,7 +205,8 @@ namespace Privobex.NuGet.Packages.Dependencies
             public PackageDependency Dependency { get; set; }
             public static IEnumerable<DeclaredDepencency> FromPackage(NuGetPackage p)
             {
-                return p.Dependencies.Select(d => new DeclaredDepencency { Dependent = p, Dependency = d });
+                // An empty group is kept as an entry with an empty id, which names no package.
+                return p.Dependencies.Where(d => !string.IsNullOrEmpty(d.PackageId)).Select(d => new DeclaredDepencency { Dependent = p, Dependency = d });
             }
         }
     }
