@@ -47,9 +47,8 @@ namespace Privobex.NuGet.Packages.Dependencies
             // All declarations of one id from this batch are merged into a single dependency
             // before the feed is queried, so conflicts between siblings fail early. Ids already in
             // data are skipped, which keeps the recursion from requerying or looping.
-            var newDependencies = packages
-                .SelectMany(p => p.Dependencies)
-                .Where(d => !string.IsNullOrEmpty(d.PackageId))
+            var newDependencies = declaredDependencies
+                .Select(d => d.Dependency)
                 .GroupBy(d => d.PackageId)
                 .Where(d => !data.ContainsKey(d.Key))
                 .Select(g => g.Aggregate(Combine))
