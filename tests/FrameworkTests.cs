@@ -23,6 +23,7 @@ namespace Privobex.Tests
             Assert.Equal(new Version(4, 0), client.Version);
             Assert.Equal("Client", client.Profile);
             Assert.Equal("net40-client", client.ToString());
+            Assert.Equal("sl", FrameworkIdentifier.Parse("sl", FrameworkIdentifierParseFlags.AllowAnyVersion).ToString());
             Assert.True(client.CanBeReferencedBy(Fx("net45")));
             Assert.True(Fx("net45").CanReference(client));
             Assert.Equal(Fx("net40"), Fx("net45").GetBestIdentifierWhichCanBeReferenced(new[] { Fx("net20"), Fx("net40"), Fx("net451") }));

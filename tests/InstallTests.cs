@@ -50,12 +50,20 @@ namespace Privobex.Tests
         {
             var target = TestFiles.NewFolder();
             var starting = 0;
+            var ended = 0;
+            var endedAtTaskCompleted = -1;
+            var appDone = new ManualResetEventSlim();
             var downloader = new PackageDownloader { Packages = new[] { TestFiles.Get(this.client, "Sample.App", "1.0.0"), Package("NoUrl", "1.0", null) }, TargetPath = target };
-            downloader.DownloadStarting += (s, e) => Interlocked.Increment(ref starting);
+            // the first download ends before Start reaches the second package
+            downloader.DownloadStarting += (s, e) => { if (Interlocked.Increment(ref starting) == 2) { appDone.Wait(30000); Thread.Sleep(200); } };
+            downloader.DownloadCompleted += (s, e) => { Interlocked.Increment(ref ended); appDone.Set(); };
+            downloader.TaskCompleted += (s, e) => endedAtTaskCompleted = ended;
 
             var completed = Download(downloader, 2, () => { });
 
             Assert.Equal(2, starting);
+            Assert.Equal(2, endedAtTaskCompleted);
+            Assert.False(downloader.IsRunning);
             Assert.Null(completed["Sample.App"]);
             Assert.IsType<InvalidOperationException>(completed["NoUrl"]);
             Assert.Equal("Sample.App", NuGetPackage.ReadFromNupkgFile(Path.Combine(target, "Sample.App.1.0.0", "Sample.App.1.0.0.nupkg")).Id);
@@ -127,6 +135,7 @@ namespace Privobex.Tests
             installer.InstallComplete += (s, e) => result = e;
 
             installer.Start();
+            installer.Packages = new[] { new PackageImport("Sample.Log", SemanticVersion.Parse("1.0"), null) };
             installer.WaitUntilDone();
 
             Assert.Empty(result.Failed);
@@ -146,17 +155,22 @@ namespace Privobex.Tests
         {
             InstallCompleteEventArgs result = null;
             var errors = new ConcurrentQueue<string>();
-            var imports = new[] { new PackageImport("Sample.App", SemanticVersion.Parse("1.0.0"), null), new PackageImport("Sample.Missing", SemanticVersion.Parse("1.0"), null) };
-            var installer = new PackageInstaller { Feed = this.client, TargetPath = TestFiles.NewFolder(), Packages = imports };
+            var imports = new[] { new PackageImport("Sample.App", SemanticVersion.Parse("1.0.0"), null), new PackageImport("Sample.{Missing}", SemanticVersion.Parse("1.0"), null) };
+            var installer = new PackageInstaller { Feed = this.client, TargetPath = TestFiles.NewFolder(), Packages = new PackageImport[0] };
             installer.ProgressChanged += (s, e) => { if (e.Level == LogMessageLevel.Error) errors.Enqueue(e.Message); };
             installer.InstallComplete += (s, e) => result = e;
+            // nothing requested: done at once, and a second run waits for its own completion
+            installer.Start();
+            installer.WaitUntilDone();
+            result = null;
+            installer.Packages = imports;
 
             installer.Start();
 
             Assert.True(installer.WaitHandle.WaitOne(30000));
             Assert.Empty(result.Succeeded);
             Assert.Equal(imports, result.Failed);
-            Assert.Contains(errors, m => m.Contains("Sample.Missing"));
+            Assert.Contains(errors, m => m.Contains("Sample.{Missing}"));
         }
     }
 }

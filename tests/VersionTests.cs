@@ -20,6 +20,7 @@ namespace Privobex.Tests
             Assert.True(version < SemanticVersion.Parse("1.2.3"));
             Assert.True(version > SemanticVersion.Parse("1.2.2"));
             Assert.Null(SemanticVersion.TryParse("1.2-3x"));
+            Assert.Null(SemanticVersion.TryParse("1.99999999999"));
             Assert.Throws<ArgumentException>(() => SemanticVersion.Parse("1.2.3.4.5"));
         }
 
@@ -31,6 +32,7 @@ namespace Privobex.Tests
             Assert.True(SemanticVersion.Parse("1.0") < SemanticVersion.Parse("1.0.0"));
             Assert.NotEqual(SemanticVersion.Parse("1.0"), SemanticVersion.Parse("1.0.0"));
             Assert.Equal(SemanticVersion.Parse("1.0-Beta"), SemanticVersion.Parse("1.0-beta"));
+            Assert.Equal(new SemanticVersion(1, 0), SemanticVersion.Parse("1.0"));
             Assert.True(SemanticVersion.Parse("1.0-rc10") < SemanticVersion.Parse("1.0-rc2"));
         }
 
@@ -52,6 +54,7 @@ namespace Privobex.Tests
         [InlineData("[1.0]", "[1.0]", "x = 1.0", "1.1", "1.0")]
         [InlineData("[1.0,)", "1.0", "1.0 ≤ x", "0.9", "3.0")]
         [InlineData("(,2.0)", "(,2.0)", "x < 2.0", "2.0", "1.9")]
+        [InlineData("(1.0,)", "(1.0,)", "1.0 < x", "1.0", "1.1")]
         public void EachRangeForm(string text, string nuget, string friendly, string outside, string inside)
         {
             var range = new NuGetVersionRange(text);

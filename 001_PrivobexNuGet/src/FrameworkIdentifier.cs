@@ -579,8 +579,8 @@ namespace Privobex.NuGet
 
         /// <summary>
         /// Reverses parsing. Each version component is written as digits, and Build only when set,
-        /// since it is -1 otherwise. A known profile is shortened, so 4.0 with profile Client
-        /// prints as "net40-client".
+        /// since it is -1 otherwise; a version left null by AllowAnyVersion writes no digits. A
+        /// known profile is shortened, so 4.0 with profile Client prints as "net40-client".
         /// </summary>
         private string ToShortString(FrameworkName2 framework)
         {
@@ -588,10 +588,13 @@ namespace Privobex.NuGet
             CanonicalShortNames.TryGetValue(framework.Identifier, out fx);
             var sb = new StringBuilder();
             sb.Append(fx ?? framework.Identifier);
-            sb.Append(framework.Version.Major);
-            sb.Append(framework.Version.Minor);
-            if (framework.Version.Build >= 0)
-                sb.Append(framework.Version.Build);
+            if (framework.Version != null)
+            {
+                sb.Append(framework.Version.Major);
+                sb.Append(framework.Version.Minor);
+                if (framework.Version.Build >= 0)
+                    sb.Append(framework.Version.Build);
+            }
             if (!string.IsNullOrEmpty(framework.Profile))
             {
                 string profile;

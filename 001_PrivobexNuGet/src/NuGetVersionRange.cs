@@ -258,7 +258,7 @@ namespace Privobex.NuGet
         }
 
         /// <summary>
-        /// Format "N" follows the constructor's syntax: "[1.0]", "1.0", "(,2.0)", "(1.0,2.0]".
+        /// Format "N" follows the constructor's syntax: "[1.0]", "1.0", "(1.0,)", "(,2.0)", "(1.0,2.0]".
         /// </summary>
         private string ToNuGetString()
         {
@@ -269,7 +269,7 @@ namespace Privobex.NuGet
                 return "[" + this.MinVersion + "]";
 
             if (this.MaxVersion == null)
-                return this.MinVersion;
+                return this.IsMinVersionExclusive ? "(" + this.MinVersion + ",)" : this.MinVersion;
 
             if (this.MinVersion == null)
                 return "(," + this.MaxVersion + (this.IsMaxVersionExclusive ? ')' : ']');
@@ -282,7 +282,7 @@ namespace Privobex.NuGet
         }
 
         /// <summary>
-        /// Format "G" examples: "x = 1.0", "1.0 ≤ x", "1.0 &lt; x ≤ 2.0".
+        /// Format "G" examples: "x = 1.0", "1.0 ≤ x", "1.0 &lt; x", "1.0 &lt; x ≤ 2.0".
         /// </summary>
         private string ToFriendlyString()
         {
@@ -291,7 +291,7 @@ namespace Privobex.NuGet
             if (this.MinVersion == this.MaxVersion)
                 return "x = " + this.MinVersion;
             if (this.MaxVersion == null)
-                return this.MinVersion + " ≤ x";
+                return this.MinVersion + " " + (this.IsMinVersionExclusive ? '<' : '≤') + " x";
             if (this.MinVersion == null)
                 return "x " + (this.IsMaxVersionExclusive ? '<' : '≤') + " " + this.MaxVersion;
             return string.Format("{0} {1} x {2} {3}", this.MinVersion, this.IsMinVersionExclusive ? '<' : '≤', this.IsMaxVersionExclusive ? '<' : '≤', this.MaxVersion);

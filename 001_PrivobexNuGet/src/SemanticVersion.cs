@@ -215,30 +215,32 @@ namespace Privobex.NuGet
                 return null;
             }
 
-            // Int32.Parse throws OverflowException when a part has more digits than an int can
-            // hold, even though the pattern matched.
-            var major = Int32.Parse(match.Groups[1].Value);
+            // A part with more digits than an int can hold matches the pattern but is not a
+            // version, so it gives null like any other unparsable text.
+            int major;
+            if (!Int32.TryParse(match.Groups[1].Value, out major)) {
+                return null;
+            }
 
             var minorMatch = match.Groups[2].Captures;
             int minor = -1;
             int patch = -1;
             int build = -1;
 
-            if (minorMatch.Count >= 1) {
-                minor = Int32.Parse(minorMatch[0].Value);
+            if (minorMatch.Count >= 1 && !Int32.TryParse(minorMatch[0].Value, out minor)) {
+                return null;
             }
 
-            if (minorMatch.Count >= 2) {
-                patch = Int32.Parse(minorMatch[1].Value);
+            if (minorMatch.Count >= 2 && !Int32.TryParse(minorMatch[1].Value, out patch)) {
+                return null;
             }
 
-            if (minorMatch.Count >= 3) {
-                build = Int32.Parse(minorMatch[2].Value);
+            if (minorMatch.Count >= 3 && !Int32.TryParse(minorMatch[2].Value, out build)) {
+                return null;
             }
 
-            // Without a tag this is an empty string rather than null; Equals and Compare treat
-            // both the same way.
-            var special = match.Groups[3].Value;
+            // Without a tag this is null, as from the constructors, so Equals and Compare agree.
+            var special = match.Groups[3].Success ? match.Groups[3].Value : null;
 
             // The private constructor skips the public range checks; parsed parts are never
             // negative because the pattern allows only digits.

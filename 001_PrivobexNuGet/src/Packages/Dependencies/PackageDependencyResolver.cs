@@ -10,7 +10,7 @@ namespace Privobex.NuGet.Packages.Dependencies
         public static IEnumerable<ResolvedPackageDependency> ResolveDependencies(IPackageDependencyQueryable feed, IEnumerable<NuGetPackage> packages, DependencyResolutionOptions options)
         {
             if (feed == null)
-                throw new ArgumentException("feed");
+                throw new ArgumentNullException("feed");
             if (packages == null)
                 throw new ArgumentNullException("packages");
 

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Net;
 using System.IO;
+using System.Threading;
 
 namespace Privobex.NuGet.Packages.Installation
 {
@@ -16,6 +17,7 @@ namespace Privobex.NuGet.Packages.Installation
     public class PackageDownloader : IDisposable
     {
         private ConcurrentDictionary<NuGetPackage, WebClient> activeDownloads = null;
+        private int pendingDownloads;
         private bool disposed = false;
 
         /// <summary>
@@ -77,7 +79,9 @@ namespace Privobex.NuGet.Packages.Installation
 
             this.IsRunning = true;
 
-            var packages = (this.Packages ?? Enumerable.Empty<NuGetPackage>()).ToList();
+            // A package listed twice with the same id and version is downloaded once, so no two
+            // clients write the same file.
+            var packages = (this.Packages ?? Enumerable.Empty<NuGetPackage>()).Distinct(PackageComparer.IdVersion).ToList();
             if (packages.Count == 0)
             {
                 this.OnTaskCompleted(EventArgs.Empty);
@@ -85,10 +89,10 @@ namespace Privobex.NuGet.Packages.Installation
                 return;
             }
 
-            // Keyed by package id and version, so two requested packages with the same id and
-            // version share one slot; the second TryAdd fails and only the first completion is
-            // tracked.
+            // Keyed by package id and version. Start holds one pending count of its own until every
+            // package is registered, so a download that ends early cannot finish the task.
             this.activeDownloads = new ConcurrentDictionary<NuGetPackage, WebClient>(PackageComparer.IdVersion);
+            this.pendingDownloads = 1;
             foreach (var package in packages)
             {
                 // DownloadStarting is raised even for packages that are then skipped, so every
@@ -118,6 +122,7 @@ namespace Privobex.NuGet.Packages.Installation
                 // The client is registered before the download starts so that a fast completion
                 // can always find and remove its own entry.
                 this.activeDownloads.TryAdd(package, client);
+                Interlocked.Increment(ref this.pendingDownloads);
                 try
                 {
                     // The package travels as the user state so the completion handler knows which
@@ -131,7 +136,15 @@ namespace Privobex.NuGet.Packages.Installation
                     // A download that fails to start never raises DownloadFileCompleted, so its
                     // entry is removed here by hand.
                     this.activeDownloads.TryRemove(package, out temp);
+                    client.Dispose();
+                    Interlocked.Decrement(ref this.pendingDownloads);
                 }
+            }
+
+            if (Interlocked.Decrement(ref this.pendingDownloads) == 0)
+            {
+                OnTaskCompleted(EventArgs.Empty);
+                this.IsRunning = false;
             }
         }
         /// <summary>
@@ -241,11 +254,12 @@ namespace Privobex.NuGet.Packages.Installation
             finally
             {
                 WebClient client;
-                // The last download to finish empties the dictionary and raises TaskCompleted
-                // exactly once.
+                // The last download to finish, or Start if it ends later, takes the pending count
+                // to zero and raises TaskCompleted exactly once.
                 this.activeDownloads.TryRemove((NuGetPackage)e.UserState, out client);
+                ((WebClient)sender).Dispose();
 
-                if (this.activeDownloads.IsEmpty)
+                if (Interlocked.Decrement(ref this.pendingDownloads) == 0)
                 {
                     OnTaskCompleted(EventArgs.Empty);
                     this.IsRunning = false;

@@ -17,8 +17,8 @@ namespace Privobex.NuGet.Packages.Installation
     public class PackageInstaller
     {
         /// <summary>
-        /// Set when InstallComplete fires so callers can block on WaitUntilDone or WaitHandle; it
-        /// is never reset, so it stays signalled after the first run.
+        /// Set when InstallComplete fires so callers can block on WaitUntilDone or WaitHandle; each
+        /// Start resets it, so it stays signalled only until the next run.
         /// </summary>
         private ManualResetEventSlim installCompleteEvent = new ManualResetEventSlim();
 
@@ -96,6 +96,7 @@ namespace Privobex.NuGet.Packages.Installation
                 throw new InvalidOperationException("Target path has not been specified.");
 
             this.IsRunning = true;
+            this.installCompleteEvent.Reset();
 
             var packages = (this.Packages ?? Enumerable.Empty<PackageImport>()).ToList();
             // With nothing requested, completion is reported straight away and no feed call is
@@ -119,9 +120,8 @@ namespace Privobex.NuGet.Packages.Installation
         /// </summary>
         public void WaitUntilDone()
         {
-            // Throws if the install has already finished, because IsRunning is cleared right after
-            // InstallComplete.
-            if (!this.IsRunning)
+            // Throws only if no install was started; one that has already finished returns at once.
+            if (!this.IsRunning && !this.installCompleteEvent.IsSet)
                 throw new InvalidOperationException("Package installer is not running.");
 
             this.installCompleteEvent.Wait();
@@ -134,7 +134,7 @@ namespace Privobex.NuGet.Packages.Installation
         /// <returns>true if installing completed within the specific time interval; otherwise, false.</returns>
         public bool WaitUntilDone(int millisecondsTimeout)
         {
-            if (!this.IsRunning)
+            if (!this.IsRunning && !this.installCompleteEvent.IsSet)
                 throw new InvalidOperationException("Package installer is not running.");
 
             return this.installCompleteEvent.Wait(millisecondsTimeout);
@@ -224,7 +224,7 @@ namespace Privobex.NuGet.Packages.Installation
             }
             catch (Exception ex)
             {
-                this.LogError("Unable to retrieve package metadata from the specified feed: " + ex.Message);
+                this.LogError("Unable to retrieve package metadata from the specified feed: {0}", ex.Message);
                 // A feed failure reports every requested import as missing and nothing as
                 // installed.
                 this.OnInstallComplete(new InstallCompleteEventArgs(Enumerable.Empty<NuGetPackage>(), this.imports));
@@ -248,9 +248,9 @@ namespace Privobex.NuGet.Packages.Installation
             };
 
             // One count per resolved package; each is decremented once, either on a failed
-            // download or after its extraction task ends, and the last decrement finishes the
-            // install.
-            this.activeTasks = packages.Count;
+            // download or after its extraction task ends. One more is held until the downloader
+            // has started, so an empty list still finishes the install.
+            this.activeTasks = packages.Count + 1;
 
             this.downloader.DownloadStarting += (s, e) => this.LogInformation("Downloading {0}.{1}...", e.Package.Id, e.Package.Version);
             this.downloader.DownloadCompleted += (s, e) =>
@@ -276,6 +276,7 @@ namespace Privobex.NuGet.Packages.Installation
             };
 
             this.downloader.Start();
+            this.DecrementActiveTasks();
         }
         private void ExtractPackage(object arg)
         {
@@ -319,7 +320,7 @@ namespace Privobex.NuGet.Packages.Installation
             {
                 // Missing means requested imports with no completed package of the same id and
                 // version; dependencies pulled in only through resolution never appear here.
-                var missing = this.Packages.Where(i => !this.packagesCompleted.Any(p => p.Id == i.Id && p.Version == i.Version));
+                var missing = this.imports.Where(i => !this.packagesCompleted.Any(p => p.Id == i.Id && p.Version == i.Version));
 
                 this.OnInstallComplete(new InstallCompleteEventArgs(this.packagesCompleted, missing));
                 this.IsRunning = false;

@@ -25,8 +25,17 @@ namespace Privobex.NuGet.Packages.Zip
         internal static IPackageZip Open(string fileName)
         {
             // The handler owns this FileStream and closes it on Dispose; FileShare.Read still lets
-            // other readers open the file.
-            return new DefaultZipHandler(new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read), false);
+            // other readers open the file. A file that is not a zip archive closes it here.
+            var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+            try
+            {
+                return new DefaultZipHandler(stream, false);
+            }
+            catch
+            {
+                stream.Dispose();
+                throw;
+            }
         }
     }
 }
