@@ -16,7 +16,7 @@ namespace Privobex.NuGet
         /// Holds one entry for a single framework, or one entry per target for a portable library.
         /// Framework, Version and Profile read index 0 only when the library is not portable.
         /// </summary>
-        private FrameworkName2[] frameworks;
+        private FrameworkName[] frameworks;
 
         /// <summary>
         /// Private, so instances come only from parsing or from the portable-target projections,
@@ -345,10 +345,10 @@ namespace Privobex.NuGet
         {
             error = null;
 
-            // A name FrameworkName2 can parse is rewritten as identifier plus major and minor
+            // A name FrameworkName can parse is rewritten as identifier plus major and minor
             // digits, and then parsed like a short name. Version 4.5 gives ".NETFramework45".
             // Build and profile are dropped.
-            var legacyFx = FrameworkName2.TryParse(s);
+            var legacyFx = FrameworkName.TryParse(s);
             if (legacyFx != null)
                 s = legacyFx.Identifier + legacyFx.Version.Major.ToString() + legacyFx.Version.Minor.ToString();
 
@@ -362,7 +362,7 @@ namespace Privobex.NuGet
                     return null;
                 }
 
-                var frameworks = new FrameworkName2[split.Length];
+                var frameworks = new FrameworkName[split.Length];
                 for (int i = 0; i < split.Length; i++)
                 {
                     // Rejects empty parts, as from "portable-net45++sl5" or a trailing '+', and a
@@ -439,7 +439,7 @@ namespace Privobex.NuGet
             { "CompactFramework", "cf" }
         };
 
-        private static FrameworkName2 ParseFrameworkName(string s, out Exception error, FrameworkIdentifierParseFlags flags)
+        private static FrameworkName ParseFrameworkName(string s, out Exception error, FrameworkIdentifierParseFlags flags)
         {
             error = null;
 
@@ -448,7 +448,7 @@ namespace Privobex.NuGet
             if (string.Equals(s, "winrt45", StringComparison.OrdinalIgnoreCase) ||
                 string.Equals(s, ".netcore45", StringComparison.OrdinalIgnoreCase))
             {
-                return new FrameworkName2("Windows", new Version(8, 0), null);
+                return new FrameworkName("Windows", new Version(8, 0), null);
             }
 
             var match = NameRegex.Match(s);
@@ -527,11 +527,11 @@ namespace Privobex.NuGet
                         fxVersion?.Major == 4 && fxVersion?.Minor == 0)
                     {
                         // For example, "net40" gets the Full profile, while "net45" gets none.
-                        return new FrameworkName2(canonicalName, fxVersion, "Full");
+                        return new FrameworkName(canonicalName, fxVersion, "Full");
                     }
                 }
 
-                return new FrameworkName2(canonicalName, fxVersion, null);
+                return new FrameworkName(canonicalName, fxVersion, null);
             }
 
             string canonicalProfile;
@@ -539,14 +539,14 @@ namespace Privobex.NuGet
             if (!CanonicalProfiles.TryGetValue(fxProfileString, out canonicalProfile))
                 canonicalProfile = fxProfileString;
 
-            return new FrameworkName2(canonicalName, fxVersion, canonicalProfile);
+            return new FrameworkName(canonicalName, fxVersion, canonicalProfile);
         }
 
         /// <summary>
         /// referencedFramework is the library's target and framework is the consumer's. The checks
         /// run in order, and the first decisive one returns.
         /// </summary>
-        private static bool IsCompatible(FrameworkName2 referencedFramework, FrameworkName2 framework)
+        private static bool IsCompatible(FrameworkName referencedFramework, FrameworkName framework)
         {
             if (referencedFramework == framework)
                 return true;
@@ -582,7 +582,7 @@ namespace Privobex.NuGet
         /// since it is -1 otherwise; a version left null by AllowAnyVersion writes no digits. A
         /// known profile is shortened, so 4.0 with profile Client prints as "net40-client".
         /// </summary>
-        private string ToShortString(FrameworkName2 framework)
+        private string ToShortString(FrameworkName framework)
         {
             string fx;
             CanonicalShortNames.TryGetValue(framework.Identifier, out fx);

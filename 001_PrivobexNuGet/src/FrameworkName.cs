@@ -8,14 +8,14 @@ namespace Privobex.NuGet
     /// null when parsing allowed any version.
     /// </summary>
     [Serializable]
-    internal sealed class FrameworkName2
+    internal sealed class FrameworkName
     {
         /// <summary>
         /// The long form, for example ".NETFramework,Version=v4.0,Profile=Client".
         /// </summary>
         private static readonly Regex LongNameRegex = new Regex(@"^\s*(?<i>[^,=\s]+)\s*,\s*Version\s*=\s*v?(?<v>\d+(\.\d+){1,3})\s*(,\s*Profile\s*=\s*(?<p>[^,=\s]+)\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
-        public FrameworkName2(string identifier, Version version, string profile)
+        public FrameworkName(string identifier, Version version, string profile)
         {
             this.Identifier = identifier;
             this.Version = version;
@@ -26,14 +26,14 @@ namespace Privobex.NuGet
         public Version Version { get; private set; }
         public string Profile { get; private set; }
 
-        public static bool operator ==(FrameworkName2 a, FrameworkName2 b)
+        public static bool operator ==(FrameworkName a, FrameworkName b)
         {
             if ((object)a == null)
                 return (object)b == null;
             return a.Equals(b);
         }
 
-        public static bool operator !=(FrameworkName2 a, FrameworkName2 b)
+        public static bool operator !=(FrameworkName a, FrameworkName b)
         {
             return !(a == b);
         }
@@ -41,7 +41,7 @@ namespace Privobex.NuGet
         /// <summary>
         /// Reads the long form; returns null for anything else, such as "net45".
         /// </summary>
-        public static FrameworkName2 TryParse(string s)
+        public static FrameworkName TryParse(string s)
         {
             if (string.IsNullOrEmpty(s))
                 return null;
@@ -51,12 +51,12 @@ namespace Privobex.NuGet
                 return null;
 
             var profile = match.Groups["p"].Value;
-            return new FrameworkName2(match.Groups["i"].Value, new Version(match.Groups["v"].Value), profile.Length > 0 ? profile : null);
+            return new FrameworkName(match.Groups["i"].Value, new Version(match.Groups["v"].Value), profile.Length > 0 ? profile : null);
         }
 
         public override bool Equals(object obj)
         {
-            var other = obj as FrameworkName2;
+            var other = obj as FrameworkName;
             if ((object)other == null)
                 return false;
             return this.Identifier == other.Identifier && this.Version == other.Version && this.Profile == other.Profile;
