@@ -191,9 +191,7 @@ namespace Privobex.NuGet
                 throw new ArgumentException();
 
             SemanticVersion min = null, max = null;
-            // These flags hold whether each bound is exclusive, because they are copied from and
-            // back into the IsXVersionExclusive properties.
-            bool minInclusive = false, maxInclusive = false;
+            bool minExclusive = false, maxExclusive = false;
             foreach (var version in versions)
             {
                 if (version.IsLatestVersion)
@@ -204,13 +202,13 @@ namespace Privobex.NuGet
                     if (min == null || min < SemanticVersion.Parse(version.MinVersion))
                     {
                         min = SemanticVersion.Parse(version.MinVersion);
-                        minInclusive = version.IsMinVersionExclusive;
+                        minExclusive = version.IsMinVersionExclusive;
                     }
                     else if (version.MinVersion != null && min == SemanticVersion.Parse(version.MinVersion))
                     {
                         // On equal bounds exclusivity is ORed, so the stricter bound wins: [1.0
                         // with (1.0 gives (1.0.
-                        minInclusive |= version.IsMinVersionExclusive;
+                        minExclusive |= version.IsMinVersionExclusive;
                     }
                 }
 
@@ -219,11 +217,11 @@ namespace Privobex.NuGet
                     if (max == null || max > SemanticVersion.Parse(version.MaxVersion))
                     {
                         max = SemanticVersion.Parse(version.MaxVersion);
-                        maxInclusive = version.IsMaxVersionExclusive;
+                        maxExclusive = version.IsMaxVersionExclusive;
                     }
                     else if (version.MaxVersion != null && max == SemanticVersion.Parse(version.MaxVersion))
                     {
-                        maxInclusive |= version.IsMaxVersionExclusive;
+                        maxExclusive |= version.IsMaxVersionExclusive;
                     }
                 }
             }
@@ -237,7 +235,7 @@ namespace Privobex.NuGet
                     throw new VersionRangeConflictException();
 
                 // Equal bounds with either side exclusive leave no version, as in (1.0,1.0].
-                if (min == max && (minInclusive || maxInclusive))
+                if (min == max && (minExclusive || maxExclusive))
                     throw new VersionRangeConflictException();
             }
 
@@ -247,8 +245,8 @@ namespace Privobex.NuGet
             {
                 MinVersion = min != null ? min.ToString() : null,
                 MaxVersion = max != null ? max.ToString() : null,
-                IsMinVersionExclusive = minInclusive,
-                IsMaxVersionExclusive = maxInclusive,
+                IsMinVersionExclusive = minExclusive,
+                IsMaxVersionExclusive = maxExclusive,
             };
         }
 

@@ -42,7 +42,7 @@ namespace Privobex.NuGet.Packages.Dependencies
         private static void GetAllDependencyCandidates(IPackageDependencyQueryable feed, IEnumerable<NuGetPackage> packages, Dictionary<string, CandidateSet> data, DependencyResolutionOptions options)
         {
             var declaredDependencies = packages
-                .SelectMany(DeclaredDepencency.FromPackage);
+                .SelectMany(DeclaredDependency.FromPackage);
 
             // All declarations of one id from this batch are merged into a single dependency
             // before the feed is queried, so conflicts between siblings fail early. Ids already in
@@ -73,12 +73,12 @@ namespace Privobex.NuGet.Packages.Dependencies
             foreach (var declaredDependency in declaredDependencies)
             {
                 var packageId = declaredDependency.Dependent.Id;
-                var data2 = data[declaredDependency.Dependency.PackageId];
+                var candidateSet = data[declaredDependency.Dependency.PackageId];
                 // A dependent package is recorded only once per dependency, matched by its exact
                 // id.
-                if (!data2.Dependencies.Any(d => d.Dependent.Id == packageId))
+                if (!candidateSet.Dependencies.Any(d => d.Dependent.Id == packageId))
                 {
-                    data2.Dependencies.Add(declaredDependency);
+                    candidateSet.Dependencies.Add(declaredDependency);
                 }
             }
         }
@@ -126,10 +126,10 @@ namespace Privobex.NuGet.Packages.Dependencies
 
         private sealed class CandidateSet
         {
-            private List<DeclaredDepencency> dependencies = new List<DeclaredDepencency>();
+            private List<DeclaredDependency> dependencies = new List<DeclaredDependency>();
 
             public IEnumerable<NuGetPackage> Available { get; set; }
-            public List<DeclaredDepencency> Dependencies { get { return dependencies; } }
+            public List<DeclaredDependency> Dependencies { get { return dependencies; } }
            
             /// <summary>
             /// The lower bound is the highest minimum among all dependents and the upper bound is
@@ -178,7 +178,7 @@ namespace Privobex.NuGet.Packages.Dependencies
                 // SkipWhile and TakeWhile assume Available is ordered from the highest version
                 // down: versions above the maximum are skipped, then packages are taken until one
                 // falls below the minimum.
-                var sortedAvailable = (IEnumerable<NuGetPackage>)Available;
+                var sortedAvailable = Available;
                 if (explicitHighestVersion != null)
                 {
                     if (highestExclusive)
@@ -198,14 +198,14 @@ namespace Privobex.NuGet.Packages.Dependencies
                 return sortedAvailable.First();
             }
         }
-        private sealed class DeclaredDepencency
+        private sealed class DeclaredDependency
         {
             public NuGetPackage Dependent { get; set; }
             public PackageDependency Dependency { get; set; }
-            public static IEnumerable<DeclaredDepencency> FromPackage(NuGetPackage p)
+            public static IEnumerable<DeclaredDependency> FromPackage(NuGetPackage p)
             {
                 // An empty group is kept as an entry with an empty id, which names no package.
-                return p.Dependencies.Where(d => !string.IsNullOrEmpty(d.PackageId)).Select(d => new DeclaredDepencency { Dependent = p, Dependency = d });
+                return p.Dependencies.Where(d => !string.IsNullOrEmpty(d.PackageId)).Select(d => new DeclaredDependency { Dependent = p, Dependency = d });
             }
         }
     }

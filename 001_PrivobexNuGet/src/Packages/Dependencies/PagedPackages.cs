@@ -15,7 +15,7 @@ namespace Privobex.NuGet.Packages.Dependencies
         private Func<int, IEnumerable<NuGetPackage>> getPackages;
         private int pageSize;
         private List<NuGetPackage> packages = new List<NuGetPackage>();
-        private bool hasRecievedAll;
+        private bool hasReceivedAll;
 
         public PagedPackages(Func<int, IEnumerable<NuGetPackage>> getPackages, int pageSize)
         {
@@ -53,7 +53,7 @@ namespace Privobex.NuGet.Packages.Dependencies
                 {
                     // Fetches only when this enumerator has used up the shared cache; another
                     // enumerator may already have fetched further.
-                    if (!this.parent.hasRecievedAll && this.index >= this.parent.packages.Count - 1)
+                    if (!this.parent.hasReceivedAll && this.index >= this.parent.packages.Count - 1)
                     {
                         var retrieved = this.parent.getPackages(this.parent.packages.Count).ToList();
                         this.parent.packages.AddRange(retrieved);
@@ -61,7 +61,7 @@ namespace Privobex.NuGet.Packages.Dependencies
                         // page size of 100, pages of 100, 100 and 37 give 237 packages and no
                         // fourth request.
                         if (retrieved.Count < this.parent.pageSize)
-                            this.parent.hasRecievedAll = true;
+                            this.parent.hasReceivedAll = true;
                     }
 
                     if (this.index < this.parent.packages.Count - 1)
