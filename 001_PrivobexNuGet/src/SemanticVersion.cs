@@ -418,8 +418,7 @@ namespace Privobex.NuGet
 
         bool IEquatable<String>.Equals(string other) {
             // Text that cannot be parsed gives null, so the result is false.
-            SemanticVersion otherVersion = TryParse(other);
-            return Equals(otherVersion);
+            return Equals(TryParse(other));
         }
 
         int IComparable<string>.CompareTo(string other) {
@@ -438,19 +437,16 @@ namespace Privobex.NuGet
         }
 
         private Version BuildLegacyVersion() {
-            var major = Major;
             // A missing minor becomes 0 because Version needs at least two parts; "1" becomes 1.0.
             int minor = Minor ?? 0;
             if (innerPatch >= 0) {
-                var patch = innerPatch;
                 if (innerBuild >= 0) {
-                    var build = innerBuild;
-                    return new Version(major, minor, patch, build);
+                    return new Version(Major, minor, innerPatch, innerBuild);
                 } else {
-                    return new Version(major, minor, patch);
+                    return new Version(Major, minor, innerPatch);
                 }
             } else {
-                return new Version(major, minor);
+                return new Version(Major, minor);
             }
         }
     }

@@ -39,12 +39,11 @@ namespace Privobex.NuGet.Packages
                         // Dependencies are stored as one string of entries separated by '|', each
                         // in the form id:range:framework. For example "A:1.0|B" yields A with
                         // range "1.0" and B with a null range.
-                        var packages = (from p in (this.GetPropertyValueOrDefault<string>("Dependencies") ?? string.Empty).Split(new[] {'|'}, StringSplitOptions.RemoveEmptyEntries)
-                                        select p.Split(':'));
+                        var entries = (from p in (this.GetPropertyValueOrDefault<string>("Dependencies") ?? string.Empty).Split(new[] {'|'}, StringSplitOptions.RemoveEmptyEntries)
+                                       select p.Split(':'));
                         // An entry missing the range or framework part gets null for that part.
-                        var list = (from p in packages
-                                    select new Dependencies.PackageDependency(p[0], new NuGetVersionRange(p.Length > 1 ? p[1] : null), p.Length > 2 ? p[2] : null)).ToList();
-                        return list.AsReadOnly();
+                        return (from p in entries
+                                select new Dependencies.PackageDependency(p[0], new NuGetVersionRange(p.Length > 1 ? p[1] : null), p.Length > 2 ? p[2] : null)).ToList().AsReadOnly();
                     }
                 );
             this.authors = new Lazy<System.Collections.ObjectModel.ReadOnlyCollection<string>>
@@ -53,9 +52,8 @@ namespace Privobex.NuGet.Packages
                     {
                         // "Jane, ,Bob" yields ["Jane", "Bob"]; blank names left after trimming are
                         // dropped.
-                        var authorList = (from a in (this.GetPropertyValueOrDefault<string>("Authors") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                                          select a.Trim()).Where(a => !string.IsNullOrEmpty(a)).ToList();
-                        return authorList.AsReadOnly();
+                        return (from a in (this.GetPropertyValueOrDefault<string>("Authors") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                                select a.Trim()).Where(a => !string.IsNullOrEmpty(a)).ToList().AsReadOnly();
                     }
                 );
         }

@@ -22,10 +22,10 @@ namespace Privobex.NuGet.Packages
 
             // The matches are copied to a list first so the collection is not modified while it is
             // being enumerated. The Id match is case-sensitive.
-            var importToRemove = packages.Where(p => p.Id == packageId).ToList();
-            if (importToRemove.Count == 0)
+            var importsToRemove = packages.Where(p => p.Id == packageId).ToList();
+            if (importsToRemove.Count == 0)
                 return false;
-            foreach (var import in importToRemove)
+            foreach (var import in importsToRemove)
             {
                 // Removal goes through PackageImport.Equals, which compares Id and Version.
                 packages.Remove(import);

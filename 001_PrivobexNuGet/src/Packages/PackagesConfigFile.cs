@@ -34,40 +34,37 @@ namespace Privobex.NuGet.Packages
         /// Loads a packages.config file from a stream.
         /// </summary>
         /// <param name="stream">Stream to read.</param>
-        /// <returns>New instance created from the profile.</returns>
+        /// <returns>New instance created from the file's contents.</returns>
         public static PackagesConfigFile Load(Stream stream)
         {
             if (stream == null)
                 throw new ArgumentNullException("stream");
 
-            var doc = XDocument.Load(stream);
-            return ParseXDocument(doc);
+            return ParseXDocument(XDocument.Load(stream));
         }
         /// <summary>
         /// Loads a packages.config file from a file.
         /// </summary>
         /// <param name="fileName">File to read.</param>
-        /// <returns>New instance created from the profile.</returns>
+        /// <returns>New instance created from the file's contents.</returns>
         public static PackagesConfigFile Load(string fileName)
         {
             if (string.IsNullOrEmpty(fileName))
                 throw new ArgumentNullException("fileName");
 
-            var doc = XDocument.Load(fileName);
-            return ParseXDocument(doc);
+            return ParseXDocument(XDocument.Load(fileName));
         }
         /// <summary>
         /// Loads a packages.config file from a text reader.
         /// </summary>
         /// <param name="reader">file to read</param>
-        /// <returns>New instance created from the profile.</returns>
+        /// <returns>New instance created from the file's contents.</returns>
         public static PackagesConfigFile Load(TextReader reader)
         {
             if (reader == null)
                 throw new ArgumentNullException("reader");
 
-            var doc = XDocument.Load(reader);
-            return ParseXDocument(doc);
+            return ParseXDocument(XDocument.Load(reader));
         }
 
         /// <summary>
@@ -127,7 +124,7 @@ namespace Privobex.NuGet.Packages
             if (xpackagesNode == null)
                 throw new InvalidDataException("The packages.config file is missing the root packages element.");
 
-            var profile = new PackagesConfigFile();
+            var configFile = new PackagesConfigFile();
 
             foreach (var xpackageElement in xpackagesNode.Elements("package"))
             {
@@ -140,7 +137,7 @@ namespace Privobex.NuGet.Packages
                 // "*" is rejected with InvalidOperationException instead of InvalidDataException,
                 // which lets callers tell an unsupported version apart from a malformed file.
                 if (versionStr == "*")
-                    throw new InvalidOperationException(string.Format("Version * is not currently supported by this extension."));
+                    throw new InvalidOperationException("Version * is not currently supported by this extension.");
                 var version = SemanticVersion.TryParse(versionStr);
                 if (version == null)
                     throw new InvalidDataException("Invalid packages.config file: invalid version attribute.");
@@ -152,10 +149,10 @@ namespace Privobex.NuGet.Packages
 
                 // Duplicate ids are kept as they appear in the file; no deduplication is done
                 // here.
-                profile.Packages.Add(new PackageImport(packageId, version, targetFramework));
+                configFile.Packages.Add(new PackageImport(packageId, version, targetFramework));
             }
 
-            return profile;
+            return configFile;
         }
         /// <summary>
         /// Converts a PackageImport instance into an XElement instance.
@@ -181,12 +178,11 @@ namespace Privobex.NuGet.Packages
         /// <returns>New XDocument instance.</returns>
         private XDocument BuildXDocument()
         {
-            var xfwProfileDoc = new XDocument(
+            return new XDocument(
                 new XElement("packages", 
                     this.Packages.Select(BuildXElement).ToArray()
                 )
             );
-            return xfwProfileDoc;
         }
     }
 }

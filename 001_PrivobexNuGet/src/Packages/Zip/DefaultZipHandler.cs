@@ -7,7 +7,7 @@ using System;
 namespace Privobex.NuGet.Packages.Zip
 {
     /// <summary>
-    /// PackageZipHandler implementation based on framework classes.
+    /// IPackageZip implementation based on framework classes.
     /// </summary>
     internal sealed class DefaultZipHandler : IPackageZip
     {
@@ -48,21 +48,21 @@ namespace Privobex.NuGet.Packages.Zip
 
         private sealed class DefaultZipEntry : IPackageZipEntry
         {
-            private ZipArchiveEntry part;
+            private ZipArchiveEntry entry;
 
-            public DefaultZipEntry(ZipArchiveEntry part)
+            public DefaultZipEntry(ZipArchiveEntry entry)
             {
-                this.part = part;
+                this.entry = entry;
             }
 
             /// <summary>
             /// The "/" is prepended to every entry name, and TryGetFile removes it again.
             /// </summary>
-            public string Name { get { return "/" + this.part.FullName; } }
+            public string Name { get { return "/" + this.entry.FullName; } }
 
             public Stream OpenRead()
             {
-                return this.part.Open();
+                return this.entry.Open();
             }
         }
     }
