@@ -132,10 +132,9 @@ namespace Privobex.NuGet.Packages.Installation
                 catch (Exception ex)
                 {
                     OnDownloadCompleted(new PackageEventArgs(package, ex));
-                    WebClient temp;
                     // A download that fails to start never raises DownloadFileCompleted, so its
                     // entry is removed here by hand.
-                    this.activeDownloads.TryRemove(package, out temp);
+                    this.activeDownloads.TryRemove(package, out _);
                     client.Dispose();
                     Interlocked.Decrement(ref this.pendingDownloads);
                 }
@@ -253,10 +252,9 @@ namespace Privobex.NuGet.Packages.Installation
             }
             finally
             {
-                WebClient client;
                 // The last download to finish, or Start if it ends later, takes the pending count
                 // to zero and raises TaskCompleted exactly once.
-                this.activeDownloads.TryRemove((NuGetPackage)e.UserState, out client);
+                this.activeDownloads.TryRemove((NuGetPackage)e.UserState, out _);
                 ((WebClient)sender).Dispose();
 
                 if (Interlocked.Decrement(ref this.pendingDownloads) == 0)
